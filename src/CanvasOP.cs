@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CanvasOP : MonoBehaviour {
+	
+	
+	void Start () {
+		
+	}
+
+	void Update () {
+	
+	}
+
+    public void BtnSkip()
+    {
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class GodSkill2BulletController : MonoBehaviour
+{
+
+    public float spdX;
+    public int damage;
+    public GameObject VFXHP;
+    public GameObject VFXExplosion;
+    public Color damageColor;
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.position += new Vector3(spdX, 0, 0);
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.tag == "Enemy")
+        {
+            GameObject dectHP = Instantiate(VFXHP, other.transform.position, other.transform.rotation);
+            dectHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = damage.ToString();
+            dectHP.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = damage.ToString();
+            dectHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().color = damageColor;
+            dectHP.transform.parent = GameObject.Find("VFX_dummy").transform;
+            other.GetComponent<EnemyHpBarHide>().ShowHpBar();
+            other.GetComponent<EnemyController>().curHp -= damage;
+            other.GetComponent<EnemyController>().UpdateHp();
+            Instantiate(VFXExplosion, transform.position, transform.rotation);
+            Destroy(gameObject);
+        }
+    }
+}
