@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class APCounter : MonoBehaviour {
+
+	public int currentPower;
+
+	public void SaveAPData () {
+		PlayerPrefs.SetInt ("playerAP", currentPower);
+	}
+}
