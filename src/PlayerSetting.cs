@@ -127,9 +127,9 @@ public class PlayerSetting : MonoBehaviour {
 	}
 
 	void UnlockBasicChar(){
-		PlayerPrefs.SetInt ("char_" + 0 + "isUnlock", 1);
-		PlayerPrefs.SetInt ("char_" + 4 + "isUnlock", 1);
-		PlayerPrefs.SetInt ("char_" + 8 + "isUnlock", 1);
+		PlayerPrefs.SetInt ("char_" + 0.ToString ("00") + "isUnlock", 1);
+		PlayerPrefs.SetInt ("char_" + 4.ToString ("00") + "isUnlock", 1);
+		PlayerPrefs.SetInt ("char_" + 8.ToString ("00") + "isUnlock", 1);
 		PlayerPrefs.SetInt ("char_" + 12 + "isUnlock", 1);
 		PlayerPrefs.SetInt ("char_" + 16 + "isUnlock", 1);
 		PlayerPrefs.SetInt ("char_" + 20 + "isUnlock", 1);
