@@ -265,7 +265,7 @@ public class PasswordController : MonoBehaviour {
 			break;
 
 		case "24876457":
-			if (PlayerPrefs.GetInt ("gift" + passwordSlog) != 9){
+			if (PlayerPrefs.GetInt ("gift" + passwordSlog) == 0){
 				ShowMsgbox ("得到 遊俠");
 				PlayerPrefs.SetInt ("char_01isUnlock", 1);
 				PlayerPrefs.SetInt ("char_01rank", PlayerPrefs.GetInt ("char_01rank") + 1);
@@ -447,10 +447,12 @@ public class PasswordController : MonoBehaviour {
 			break;
 
 		case "15348756":	// 一選一
-			ShowMsgbox ("得到 亡靈戰士");
-			PlayerPrefs.SetInt ("char_26isUnlock", 1);
-			PlayerPrefs.SetInt ("char_26rank", PlayerPrefs.GetInt ("char_26rank") + 1);
-			PlayerPrefs.SetInt ("gift" + passwordSlog, 1);
+			if (PlayerPrefs.GetInt ("gift" + passwordSlog) == 0){
+				ShowMsgbox ("得到 亡靈戰士");
+				PlayerPrefs.SetInt ("char_26isUnlock", 1);
+				PlayerPrefs.SetInt ("char_26rank", PlayerPrefs.GetInt ("char_26rank") + 1);
+				PlayerPrefs.SetInt ("gift" + passwordSlog, 1);
+			}
 			break;
 
 		// Same unlock-and-rank pattern, keyed to hero 27 and guarded by its own flag.
