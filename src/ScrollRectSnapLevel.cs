@@ -116,10 +116,10 @@ public class ScrollRectSnapLevel : MonoBehaviour {
 			}else{
 				sceneToLoad = bttn[miniButtonNum].GetComponent<LevelState>().SceneName;
 			}
-			GameObject.Find ("CanvasPlayerSetting").GetComponent<APCounter> ().SaveAPData ();
 			int stageID = bttn[miniButtonNum].GetComponent<LevelState>().curStage;
 			StartCoroutine(loadLevelAdd(sceneToLoad,"ui01_select_level", stageID));
 			GameObject.Find ("CanvasPlayerSetting").GetComponent<APCounter> ().currentPower -= costAP;
+			GameObject.Find ("CanvasPlayerSetting").GetComponent<APCounter> ().SaveAPData ();
 		} else {
 			Instantiate (VFXNotEnoughAP, transform .position,transform.rotation);
 		}
