@@ -219,7 +219,7 @@ public class MainGame : MonoBehaviour {
             else
             {
                 isSpeedUp = false;
-                Time.timeScale = 3;
+                Time.timeScale = 1;
                 btn.color = new Color(0f, 0f, 0f, 0.5f);
             }
         }
