@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour {
 	void Start () {
         maingame = GameObject.Find("MainGame").GetComponent<MainGame>();
         transform.Find("char00").GetComponent<PlayerDrag>().isDrag = false;
-            
+        StartAttack();
     }
 	
 	void FixedUpdate () {
@@ -175,6 +175,10 @@ public class PlayerController : MonoBehaviour {
     IEnumerator AttackCounter()
     {
         yield return new WaitForSeconds(playerAtkSpd);
+        if (target == null)
+        {
+            target = GameObject.FindGameObjectWithTag("Enemy");
+        }
         if (target != null)
         {
             GetComponent<Animator>().Play("char00_atk");
@@ -202,8 +206,8 @@ public class PlayerController : MonoBehaviour {
             target.GetComponent<EnemyController>().curHp -= playerAtk;
             target.GetComponent<EnemyController>().UpdateHp();
             UpdateExpBar(1);
-            StartCoroutine(AttackCounter());
         }
+        StartCoroutine(AttackCounter());
 
         yield return new WaitForSeconds(0f);
     }
