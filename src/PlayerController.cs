@@ -86,6 +86,7 @@ public class PlayerController : MonoBehaviour {
                 //清除原本人物
                 Destroy(mergeTarget.transform.parent.gameObject);
                 Destroy(gameObject, 0f);
+                enabled = false;
             }
 
             if (moveTarget != null)
@@ -138,6 +139,7 @@ public class PlayerController : MonoBehaviour {
 
 
                 Destroy(gameObject, 0f);
+                enabled = false;
             }
         }
 
