@@ -166,7 +166,7 @@ public static class Prefabs
 		st.atkCoefficient = 2.2f;
 		e.Add<EnemyDebuff> ();
 		e.Add<EnemyHpBarHide> ().showTime = 1.5f;
-		e.Add<Rigidbody2D> ();
+		e.Add<Rigidbody2D> ().drag = 5f;
 		Box<BoxCollider2D> (e, size, size, true);
 		Anim (e, Clip ("enemy01_idle", 1f, true), Clip ("enemy01_atk", 1f, true, Ev (0.5f, "EnemyAtk")));
 		GameObject bar = Go ("hp_bg", e, 0, size);

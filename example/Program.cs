@@ -134,7 +134,8 @@ public static class Host
 		GameObject g = Find (name);
 		if (g == null)
 			return "no object " + name;
-		var lines = new List<string> { name + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position };
+		var lines = new List<string> { name + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position
+			+ " scale " + g.transform.localScale + ", " + g.transform.childCount + " children" };
 		foreach (Component c in g.GetComponents<Component> ()) {
 			string state = c is Text t ? "\"" + t.text + "\" size " + t.fontSize + " " + t.color : c is TextMesh m ? "\"" + m.text + "\""
 				: c is Button b ? (b.interactable ? "interactable" : "not interactable") : c is Animator a ? "state " + a.currentState

@@ -65,6 +65,8 @@ namespace UnityEngine
 	{
 		public Vector2 velocity;
 		public float mass = 1;
+		// Slows the body down over time.
+		public float drag;
 
 		public void AddForce (Vector2 force)
 		{
@@ -92,8 +94,11 @@ namespace UnityEngine
 		// Moves the bodies, then tells both sides of each pair with a trigger that they meet.
 		internal static void Simulate (float dt)
 		{
-			foreach (Rigidbody2D body in Engine.LiveComponents<Rigidbody2D> ().ToList ())
+			foreach (Rigidbody2D body in Engine.LiveComponents<Rigidbody2D> ().ToList ()) {
+				float keep = 1f / (1f + dt * body.drag);
+				body.velocity = new Vector2 (body.velocity.x * keep, body.velocity.y * keep);
 				body.transform.position += new Vector3 (body.velocity.x, body.velocity.y, 0) * dt;
+			}
 			List<Collider2D> colliders = Engine.LiveComponents<Collider2D> ().Where (c => c.enabled).ToList ();
 			var now = new HashSet<(Collider2D, Collider2D)> ();
 			for (int i = 0; i < colliders.Count; i++)
