@@ -176,11 +176,11 @@ public class PlayerController : MonoBehaviour {
 
     IEnumerator AttackCounter()
     {
-        yield return new WaitForSeconds(playerAtkSpd);
         if (target == null)
         {
             target = GameObject.FindGameObjectWithTag("Enemy");
         }
+        yield return new WaitForSeconds(playerAtkSpd);
         if (target != null)
         {
             GetComponent<Animator>().Play("char00_atk");
