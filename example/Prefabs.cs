@@ -58,7 +58,7 @@ public static class Prefabs
 			GameObject range = Go ("AttackRange", Sparks [job]);
 			Box<CircleCollider2D> (range, 0.8f, 0, true);
 			PlayerAtkExplosion ex = range.Add<PlayerAtkExplosion> ();
-			ex.maxAtkCount = job == 1 || job == 5 ? 3 : 1;
+			ex.maxAtkCount = job == 4 ? 5 : job == 1 || job == 5 ? 3 : 1;
 			ex.isSlow = job == 2;
 			ex.isStun = job == 3;
 			ex.isPoison = job == 4;

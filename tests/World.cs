@@ -26,6 +26,19 @@ static class World
 		Engine.Run (1);
 	}
 
+	// Level select, then the chapter's level at that stage, swapped in as the level select does.
+	public static MainGame ToGameplay (int chapter, int stage, params (string key, int value)[] prefs)
+	{
+		ToLevelSelect (prefs);
+		Get<SceneController> ("CanvasPlayerSetting").curStage = stage;
+		Get<SceneController> ("CanvasPlayerSetting").EditScene (chapter == 0 ? "ui04_gameplay_endless" : Scenes.GameplayName (chapter), "ui01_select_level");
+		Engine.Frame ();
+		Engine.Frame ();
+		return Get<MainGame> ("MainGame");
+	}
+
+	public static GameObject[] Enemies { get { return GameObject.FindGameObjectsWithTag ("Enemy"); } }
+
 	public static void Click (string name) { Assert.StartsWith ("clicked", Host.Click (name)); }
 
 	public static T Get<T> (string name) where T : Component { return Host.Find (name).GetComponent<T> (); }

@@ -48,6 +48,8 @@ namespace UnityEngine
 			Resources.assets.Clear ();
 			Physics2D.Reset ();
 			AudioListener.volume = 1;
+			Screen.width = 1280;
+			Screen.height = 720;
 			SceneManager.sceneLoaded = null;
 			SceneManager.sceneUnloaded = null;
 		}
