@@ -139,7 +139,7 @@ public static class Host
 		foreach (Component c in g.GetComponents<Component> ()) {
 			string state = c is Text t ? "\"" + t.text + "\" size " + t.fontSize + " " + t.color : c is TextMesh m ? "\"" + m.text + "\""
 				: c is Button b ? (b.interactable ? "interactable" : "not interactable") : c is Animator a ? "state " + a.currentState
-				: c is Image i ? (i.enabled ? "shown " : "hidden ") + i.color : c is Canvas cv ? (cv.enabled ? "enabled" : "disabled")
+				: c is Image i ? (i.enabled ? "shown " : "hidden ") + (i.sprite == null ? "" : i.sprite.name + " ") + i.color : c is Canvas cv ? (cv.enabled ? "enabled" : "disabled")
 				: c is MonoBehaviour ? Fields (c) : null;
 			if (state != null)
 				lines.Add ("  " + c.GetType ().Name + ": " + state);
