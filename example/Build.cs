@@ -10,6 +10,13 @@ public static class Build
 
 	public static GameObject Ui (string name, GameObject parent = null, float x = 0, float y = 0) { return Place (new GameObject (name, typeof (RectTransform)), parent, x, y); }
 
+	public static GameObject CanvasUi (string name, GameObject parent = null)
+	{
+		GameObject g = Ui (name, parent);
+		g.Add<Canvas> ();
+		return g;
+	}
+
 	static GameObject Place (GameObject g, GameObject parent, float x, float y)
 	{
 		if (parent != null)

@@ -69,8 +69,7 @@ public static partial class Scenes
 		cloud.distance = new Vector3 (0.2f, 0.1f, 0);
 		cloud.speed = 2f;
 
-		GameObject canvas = Ui ("CanvasGameplay");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasGameplay");
 		Anim (canvas);
 		Txt ("txt_coin", Ui ("coin_bg", canvas));
 		Ui ("hp_bar", Ui ("hp_bg", canvas));
@@ -88,8 +87,8 @@ public static partial class Scenes
 		game.canvasSpeedUp = Ui ("canvasSpeedUp").Hidden ();
 		game.blackMask = Go ("black_mask").Hidden ();
 
-		GameObject pauseCanvas = Ui ("CanvasPause");
-		pauseCanvas.Add<Canvas> ().enabled = false;
+		GameObject pauseCanvas = CanvasUi ("CanvasPause");
+		pauseCanvas.GetComponent<Canvas> ().enabled = false;
 		CanvasPause pause = pauseCanvas.Add<CanvasPause> ();
 		Btn ("btn_pause", canvas, pause.PauseStart);
 		Btn ("btn_resume", pauseCanvas, pause.PauseEnd);
@@ -111,8 +110,7 @@ public static partial class Scenes
 	// The result screen: its clip pays in the exp and then the coins.
 	static void Result (MainGame game)
 	{
-		GameObject canvas = game.canvasResult = Ui ("CanvasResult").Hidden ();
-		canvas.Add<Canvas> ();
+		GameObject canvas = game.canvasResult = CanvasUi ("CanvasResult").Hidden ();
 		canvas.Add<AudioSource> ();
 		Anim (canvas, Clip ("canvasResult_active", 2f, false, Ev (1f, "UpdateExp"), Ev (1.5f, "UpdateCoins")));
 		CanvasResult result = canvas.Add<CanvasResult> ();
@@ -135,8 +133,7 @@ public static partial class Scenes
 	// The timeline walks the team in, talks twice, and ends in the chapter's level.
 	static void Story (string sceneName, int chapter)
 	{
-		GameObject canvas = Ui ("CanvasStory");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasStory");
 		GameObject box = Ui ("msgbox", canvas);
 		Text text = Txt ("txt_dialogue", box);
 		Image bg = Img ("msg_bg", box);

@@ -32,8 +32,7 @@ public static partial class Scenes
 
 	static void Logo ()
 	{
-		GameObject canvas = Ui ("CanvasLogo");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasLogo");
 		CanvasLogo logo = canvas.Add<CanvasLogo> ();
 		Anim (canvas, Clip ("canvasLogo_active", 3f, false, Ev (3f, "AnimationEnd", s: "ui00_title_screen")));
 		Btn ("btn_skip", canvas, logo.BtnSkipOnPress);
@@ -43,8 +42,7 @@ public static partial class Scenes
 	{
 		GameObject mask = Ui ("CanvasMask").Hidden ();
 		Anim (mask);
-		GameObject canvas = Ui ("CanvasTitle");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasTitle");
 		TitleScreen title = canvas.Add<TitleScreen> ();
 		title.maskAnim = mask;
 		Btn ("btn_start", canvas, title.BtnStartGameOnPress);
@@ -52,8 +50,7 @@ public static partial class Scenes
 
 	static void GameSetting ()
 	{
-		GameObject canvas = Ui ("CanvasPlayerSetting");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasPlayerSetting");
 		canvas.Add<AudioSource> ();
 		Anim (canvas);
 		canvas.Add<APCounter> ();
@@ -70,8 +67,7 @@ public static partial class Scenes
 
 	static void SelectLevel ()
 	{
-		GameObject canvas = Ui ("CanvasSelectLevel");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasSelectLevel");
 		canvas.Add<AudioSource> ();
 		ScrollRectSnapLevel snap = canvas.Add<ScrollRectSnapLevel> ();
 		LevelSelectController select = canvas.Add<LevelSelectController> ();
@@ -103,8 +99,7 @@ public static partial class Scenes
 		Btn ("btn_team", canvas, select.BtnTeamOnPress);
 		Btn ("btn_endless", canvas, select.BtnEndless);
 		Btn ("btn_gacha", canvas, select.BtnGachaOnPress);
-		GameObject shop = Ui ("CanvasShop", canvas).Hidden ();
-		shop.Add<Canvas> ();
+		GameObject shop = CanvasUi ("CanvasShop", canvas).Hidden ();
 		Anim (shop);
 		Btn ("btn_shop_back", shop, shop.Add<CanvasShop> ().BtnBackOnPress);
 		Btn ("btn_shop", canvas, () => snap.BtnShopOnPress (shop));
@@ -119,8 +114,7 @@ public static partial class Scenes
 
 	static void EndlessMenu ()
 	{
-		GameObject canvas = Ui ("CanvasEndless");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasEndless");
 		CanvasEndless endless = canvas.Add<CanvasEndless> ();
 		Txt ("txt_top_score", canvas);
 		Btn ("btn_endless_start", canvas, endless.BtnEndlessStart);
@@ -129,15 +123,13 @@ public static partial class Scenes
 
 	static void Gacha ()
 	{
-		GameObject canvas = Ui ("CanvasGachaMenu");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasGachaMenu");
 		GachaController gacha = canvas.Add<GachaController> ();
 		gacha.price = 100;
 		gacha.btnGacha = Btn ("btn_gacha_draw", canvas, gacha.BtnGachaOnPress);
 		gacha.txtPrice = Txt ("txt_price", canvas);
 		gacha.VFXNotEnoughCoins = Prefabs.NotEnoughCoins;
-		gacha.canvasGacha = Ui ("CanvasGacha", canvas).Hidden ();
-		gacha.canvasGacha.Add<Canvas> ();
+		gacha.canvasGacha = CanvasUi ("CanvasGacha", canvas).Hidden ();
 		Anim (gacha.canvasGacha);
 		gacha.charIcon = Img ("icon_char", gacha.canvasGacha);
 		gacha.txtcharName = Txt ("txt_char_name", gacha.canvasGacha);
@@ -147,8 +139,7 @@ public static partial class Scenes
 
 	static void CharacterSelect ()
 	{
-		GameObject canvas = Ui ("CanvasCharacter_select");
-		canvas.Add<Canvas> ();
+		GameObject canvas = CanvasUi ("CanvasCharacter_select");
 		Anim (canvas);
 		CharacterSelectController select = canvas.Add<CharacterSelectController> ();
 		GameObject bgAll = Ui ("bg_all", canvas);

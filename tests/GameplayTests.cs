@@ -114,6 +114,8 @@ public class GameplayTests
 		Assert.NotNull (GameObject.Find ("bullet(Clone)"));
 		Assert.NotNull (GameObject.Find ("VFXHP(Clone)"));
 		Assert.NotNull (GameObject.Find ("VFXAtkSpark0(Clone)"));
+		Engine.Run (0.5f);
+		Assert.Null (GameObject.Find ("bullet(Clone)"));
 
 		hero.GetComponent<PlayerStatus> ().crit = 100;
 		hp = enemy.curHp;

@@ -83,6 +83,8 @@ public class TeamTests
 		Assert.Equal (bonus, World.Text ("upgrades/" + job + "/txt_add"));
 		Engine.Run (0.05f);
 		Assert.NotNull (GameObject.Find ("coin(Clone)"));
+		Engine.Run (1);
+		Assert.Null (GameObject.Find ("coin(Clone)"));
 	}
 
 	[Fact]

@@ -42,9 +42,8 @@ namespace UnityEngine
 		public float volume = 1;
 		public AudioClip clip;
 		public bool isPlaying;
-		public AudioClip lastOneShot;
 		public void Play () { isPlaying = true; }
-		public void PlayOneShot (AudioClip clip) { lastOneShot = clip; }
+		public void PlayOneShot (AudioClip clip) { }
 	}
 
 	public class Sprite : Object { }
