@@ -91,7 +91,7 @@ public static class Host
 		return "clicked " + name;
 	}
 
-	static Vector3 Screen (float x, float y)
+	static Vector3 ScreenPoint (float x, float y)
 	{
 		Camera cam = Camera.main;
 		return cam == null ? new Vector3 (x, y, 0) : cam.WorldToScreenPoint (new Vector3 (x, y, 0));
@@ -99,23 +99,23 @@ public static class Host
 
 	public static void Tap (float x, float y)
 	{
-		Input.SetMouse (true, Screen (x, y));
+		Input.SetMouse (true, ScreenPoint (x, y));
 		Engine.Frame ();
-		Input.SetMouse (false, Screen (x, y));
+		Input.SetMouse (false, ScreenPoint (x, y));
 		Engine.Frame ();
 	}
 
 	// Presses at one point, moves to the other over ten frames, holds there, and releases.
 	public static void Drag (float x1, float y1, float x2, float y2)
 	{
-		Input.SetMouse (true, Screen (x1, y1));
+		Input.SetMouse (true, ScreenPoint (x1, y1));
 		Engine.Frame ();
 		for (int i = 1; i <= 15; i++) {
 			float t = Math.Min (1f, i / 10f);
-			Input.SetMouse (true, Screen (x1 + (x2 - x1) * t, y1 + (y2 - y1) * t));
+			Input.SetMouse (true, ScreenPoint (x1 + (x2 - x1) * t, y1 + (y2 - y1) * t));
 			Engine.Frame ();
 		}
-		Input.SetMouse (false, Screen (x2, y2));
+		Input.SetMouse (false, ScreenPoint (x2, y2));
 		Engine.Frame ();
 	}
 

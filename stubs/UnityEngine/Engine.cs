@@ -65,6 +65,7 @@ namespace UnityEngine
 		// LateUpdate, then destroys and scene loads.
 		public static void Frame ()
 		{
+			frameCount++;
 			Input.BeginFrame ();
 			float dt = FrameTime * Time.timeScale;
 			Time.time += dt;
@@ -84,7 +85,6 @@ namespace UnityEngine
 					Send (c.gameObject, "OnMouseDown");
 			}
 			SendAll ("Update");
-			frameCount++;
 			foreach (Coroutine c in coroutines.ToList ())
 				if (!c.done && !c.owner.IsGone && c.owner.gameObject.activeInHierarchy && frameCount >= c.nextFrame && Time.time + 1e-4f >= c.resumeAt)
 					Step (c);
