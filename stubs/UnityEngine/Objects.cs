@@ -39,12 +39,6 @@ namespace UnityEngine
 			return (T)(Object)clone;
 		}
 
-		public static T Instantiate<T> (T original) where T : Object
-		{
-			GameObject source = (GameObject)(Object)original;
-			return Instantiate (original, source.transform.position, source.transform.rotation);
-		}
-
 		// Takes effect at the end of the frame, or once t seconds of scaled time have passed.
 		public static void Destroy (Object obj, float t = 0f)
 		{
@@ -83,8 +77,6 @@ namespace UnityEngine
 				if (t != typeof (RectTransform))
 					AddComponent (t);
 		}
-
-		public GameObject () : this ("New Game Object") { }
 
 		public void SetActive (bool value)
 		{
