@@ -281,34 +281,15 @@ namespace UnityEngine
 		// Runs a coroutine to its next yield.
 		internal static void Step (Coroutine c)
 		{
-			if (c.waitFor is Coroutine inner && !inner.done)
-				return;
-			c.waitFor = null;
-			while (c.stack.Count > 0) {
-				IEnumerator e = c.stack.Peek ();
-				bool more;
-				try {
-					more = e.MoveNext ();
-				} catch (Exception ex) {
-					Debug.LogError (ex.GetType ().Name + ": " + ex.Message + " (coroutine of " + c.owner.GetType ().Name + ")");
-					c.stack.Clear ();
-					break;
-				}
-				if (!more) {
-					c.stack.Pop ();
-					continue;
-				}
-				object y = e.Current;
-				if (y is IEnumerator nested) {
-					c.stack.Push (nested);
-					continue;
-				}
-				c.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
-				c.nextFrame = frameCount + 1;
-				c.waitFor = y as Coroutine;
-				return;
+			try {
+				c.done = !c.routine.MoveNext ();
+			} catch (Exception ex) {
+				Debug.LogError (ex.GetType ().Name + ": " + ex.Message + " (coroutine of " + c.owner.GetType ().Name + ")");
+				c.done = true;
 			}
-			c.done = true;
+			// null waits a frame; WaitForSeconds waits that long in scaled time, and at least a frame.
+			c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+			c.nextFrame = frameCount + 1;
 		}
 
 		// Copies an object with its children and components, as the engine copies serialized fields;

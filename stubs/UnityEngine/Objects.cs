@@ -146,8 +146,7 @@ namespace UnityEngine
 	public class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal Stack<IEnumerator> stack = new Stack<IEnumerator> ();
-		internal object waitFor;
+		internal IEnumerator routine;
 		internal float resumeAt;
 		internal int nextFrame;
 		internal bool done;
@@ -167,8 +166,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = this };
-			c.stack.Push (routine);
+			Coroutine c = new Coroutine { owner = this, routine = routine };
 			Engine.coroutines.Add (c);
 			Engine.Step (c);
 			return c;
