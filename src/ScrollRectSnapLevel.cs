@@ -145,7 +145,7 @@ public class ScrollRectSnapLevel : MonoBehaviour {
 			bttns.GetComponent<LevelState> ().isLock = true;
 			bttns.GetComponent<LevelState> ().curStage = 0;
 		}
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < 9; i++) {
 			bttn [i].GetComponent<LevelState> ().UpdateStageIcon ();
 		}
 		for (int i = 0; i < 9; i++) {

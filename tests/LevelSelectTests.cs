@@ -26,6 +26,7 @@ public class LevelSelectTests
 		Assert.Equal (icons, Icons (current));
 		Assert.True (Chapter (current + 1).isLock);
 		Assert.Equal (0, Icons (current + 1));
+		Assert.Equal (0, Icons (8));
 		Assert.Equal (((current - 1) * 5).ToString (), World.Text ("txt_AP_cost"));
 		Assert.True (World.Get<Button> ("btn_start_level").interactable);
 	}
