@@ -123,6 +123,7 @@ public class PlayerSetting : MonoBehaviour {
 		if (playerCurExp >= playerMaxExp) {
 			playerCurExp -= playerMaxExp;
 			playerLevel += 1;
+			playerMaxExp = (50 + (playerLevel - 1) * 30);
 		}
 	}
 

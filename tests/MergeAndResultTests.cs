@@ -158,12 +158,14 @@ public class MergeAndResultTests
 		Assert.Equal (1, PlayerPrefs.GetInt ("playerLevel"));
 		Assert.Equal (20, PlayerPrefs.GetInt ("playerCurExp"));
 		Assert.Equal ("1", World.Text ("txt_top_level"));
+		Assert.Equal ("20/50", World.Text ("txt_top_exp"));
 
 		World.Click ("btn_ok");
 		Engine.Run (1);
 		Assert.True (World.Loaded ("ui01_select_level"));
 		Assert.False (World.Loaded ("ui04_gameplay_02"));
 		Assert.Equal (4, World.Get<LevelState> ("chapter_2").curStage);
+		Assert.Equal ("20/50", World.Text ("txt_player_exp"));
 	}
 
 	[Fact]
