@@ -53,7 +53,9 @@ public static partial class Scenes
 		GameObject canvas = CanvasUi ("CanvasPlayerSetting");
 		canvas.Add<AudioSource> ();
 		Anim (canvas);
-		canvas.Add<APCounter> ();
+		APCounter ap = canvas.Add<APCounter> ();
+		ap.maxPower = 35;
+		ap.recoverTime = 3;
 		canvas.Add<SceneController> ();
 		PlayerSetting setting = canvas.Add<PlayerSetting> ();
 		setting.charID = new[] { "00", "04", "08", "12", "16", "20" };

@@ -73,6 +73,26 @@ public class LevelSelectTests
 		Assert.Equal (4, World.Get<APCounter> ("CanvasPlayerSetting").currentPower);
 	}
 
+	[Fact]
+	public void APComesBackAPointEachRecoverTimeUpToItsMaximumAndThenPaysForADearChapter ()
+	{
+		World.ToLevelSelect (("playerSchedule", 36), ("playerAP", 33));
+		APCounter ap = World.Get<APCounter> ("CanvasPlayerSetting");
+		World.Click ("btn_start_level");
+		Assert.NotNull (GameObject.Find ("VFXNotEnoughAP(Clone)"));
+		Engine.Run (ap.recoverTime);
+		Assert.Equal (34, ap.currentPower);
+		Assert.Equal (34, PlayerPrefs.GetInt ("playerAP"));
+		Engine.Run (3 * ap.recoverTime);
+		Assert.Equal (35, ap.currentPower);
+		Assert.Equal (35, PlayerPrefs.GetInt ("playerAP"));
+
+		World.Click ("btn_start_level");
+		Engine.Run (1.6f);
+		Assert.True (World.Loaded ("ui05_story_08"));
+		Assert.Equal (0, PlayerPrefs.GetInt ("playerAP"));
+	}
+
 	[Theory]
 	[InlineData ("btn_team", "ui02_character_select")]
 	[InlineData ("btn_endless", "ui03_endless")]
