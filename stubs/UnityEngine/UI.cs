@@ -13,8 +13,14 @@ namespace UnityEngine.Events
 		public void AddListener (UnityAction call) { calls.Add (call); }
 		public void Invoke ()
 		{
-			foreach (UnityAction call in calls.ToArray ())
-				call ();
+			// A listener's exception is logged, as Unity does, and the other calls go on.
+			foreach (UnityAction call in calls.ToArray ()) {
+				try {
+					call ();
+				} catch (System.Exception e) {
+					Debug.LogError (e.GetType ().Name + ": " + e.Message + " (onClick)");
+				}
+			}
 		}
 	}
 }
