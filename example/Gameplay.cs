@@ -107,12 +107,12 @@ public static partial class Scenes
 		Result (game);
 	}
 
-	// The result screen: its clip pays in the exp and then the coins.
+	// The result screen: its clip pays in the exp and then the coins, before an OK pressed at once unloads it.
 	static void Result (MainGame game)
 	{
 		GameObject canvas = game.canvasResult = CanvasUi ("CanvasResult").Hidden ();
 		canvas.Add<AudioSource> ();
-		Anim (canvas, Clip ("canvasResult_active", 2f, false, Ev (1f, "UpdateExp"), Ev (1.5f, "UpdateCoins")));
+		Anim (canvas, Clip ("canvasResult_active", 2f, false, Ev (0.3f, "UpdateExp"), Ev (0.6f, "UpdateCoins")));
 		CanvasResult result = canvas.Add<CanvasResult> ();
 		GameObject bg = Ui ("result_bg", canvas);
 		Txt ("txt_time", bg);
