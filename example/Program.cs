@@ -39,10 +39,11 @@ public static class Host
 		string[] w = line.Trim ().Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w [0].StartsWith ("#"))
 			return;
+		string name = string.Join (" ", w.Skip (1));
 		float[] n = w.Skip (1).Select (s => float.TryParse (s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN).ToArray ();
 		switch (w [0]) {
 		case "click":
-			Console.WriteLine (Click (w [1]));
+			Console.WriteLine (Click (name));
 			break;
 		case "tap":
 			Tap (n [0], n [1]);
@@ -57,7 +58,7 @@ public static class Host
 			Engine.Run (n [0]);
 			break;
 		case "show":
-			Console.WriteLine (Show (w [1]));
+			Console.WriteLine (Show (name));
 			break;
 		case "prefs":
 			foreach (var p in PlayerPrefs.All)
@@ -135,7 +136,7 @@ public static class Host
 		if (g == null)
 			return "no object " + name;
 		var lines = new List<string> { name + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position
-			+ " scale " + g.transform.localScale + ", " + g.transform.childCount + " children" };
+			+ " angle " + g.transform.rotation.zAngle.ToString ("0.00") + " scale " + g.transform.localScale + ", " + g.transform.childCount + " children" };
 		foreach (Component c in g.GetComponents<Component> ()) {
 			string state = c is Text t ? "\"" + t.text + "\" size " + t.fontSize + " " + t.color : c is TextMesh m ? "\"" + m.text + "\""
 				: c is Button b ? (b.interactable ? "interactable" : "not interactable") : c is Animator a ? "state " + a.currentState
