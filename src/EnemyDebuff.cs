@@ -69,7 +69,7 @@ public class EnemyDebuff : MonoBehaviour {
 
     public void Stun(float time)
     {
-        StartCoroutine(StunCounter(time));
+        enemy.StartCoroutine(StunCounter(time)); //runs on the enemy, so a slow's reset (StopAllCoroutines) leaves it running
     }
 
     IEnumerator StunCounter(float time)
@@ -81,7 +81,7 @@ public class EnemyDebuff : MonoBehaviour {
             transform.Find("char00").GetComponent<SpriteRenderer>().color = new Color(0.5f, 0.5f, 0.5f);
             enemy.moveSpd = 0;
             yield return new WaitForSeconds(time);
-            enemy.moveSpd = tempSpd;
+            enemy.moveSpd += tempSpd; //keeps what slows that ended or began during the stun changed
             isStun = false;
             transform.Find("char00").GetComponent<SpriteRenderer>().color = Color.white;
         }

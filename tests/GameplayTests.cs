@@ -174,6 +174,32 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void SlowAndStunGiveBackTheSpeedTheyTookWhicheverEndsFirst ()
+	{
+		World.ToGameplay (1, 1);
+		Spawner.enabled = false;
+		EnemyController enemy = Enemy (4f);
+		EnemyDebuff debuff = enemy.GetComponent<EnemyDebuff> ();
+		float speed = enemy.moveSpd;
+		// The slow ends during the stun.
+		debuff.Slow (2f, 0.5f);
+		Engine.Run (1.8f);
+		debuff.Stun (0.5f);
+		Engine.Run (1f);
+		Assert.Equal (speed, enemy.moveSpd);
+
+		// A slow again during a stun restarts the slow and leaves the stun to end.
+		debuff.Slow (2f, 0.5f);
+		debuff.Stun (0.5f);
+		debuff.Slow (2f, 0.5f);
+		Engine.Run (1f);
+		Assert.False (debuff.isStun);
+		Assert.Equal (speed - 0.5f, enemy.moveSpd);
+		Engine.Run (1.5f);
+		Assert.Equal (speed, enemy.moveSpd);
+	}
+
+	[Fact]
 	public void TappingTheGodSpendsACoinAndFiresTheGunWhoseBulletsHurtEnemies ()
 	{
 		MainGame game = World.ToGameplay (1, 1);
