@@ -38,7 +38,10 @@ public class PlayerController : MonoBehaviour {
     void Awake()
     {
         UpdatePlayerStatus();
-        charRank = PlayerPrefs.GetInt("char_" + 18.ToString("00") + "rank");
+        if (playerType != 99)
+        {
+            charRank = PlayerPrefs.GetInt("char_" + GameObject.Find("CanvasPlayerSetting").GetComponent<PlayerSetting>().charID[playerType] + "rank");
+        }
     }
 
 	// Use this for initialization
@@ -196,7 +199,7 @@ public class PlayerController : MonoBehaviour {
             atkSpark.transform.Find("AttackRange").GetComponent<PlayerAtkExplosion>().player = this;
             atkSpark.transform.parent = GameObject.Find("VFX_dummy").transform;
             int critTemp = Random.Range(0, 100);
-            if(critTemp <= playerCrit)
+            if(critTemp < playerCrit)
             {
                 damageHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = (playerAtk *2).ToString();
                 damageHP.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = (playerAtk*2).ToString();

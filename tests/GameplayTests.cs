@@ -156,7 +156,9 @@ public class GameplayTests
 		World.ToGameplay (1, 1);
 		Spawner.enabled = false;
 		EnemyController[] enemies = { Enemy (2f, 9), Enemy (2.1f, 9), Enemy (2.2f, 9) };
-		PlayerController hero = Object.Instantiate (Resources.Load<GameObject> ("Character/0" + job), new Vector3 (-3, 2, 0), Quaternion.identity).GetComponent<PlayerController> ();
+		GameObject prefab = Resources.Load<GameObject> ("Character/0" + job);
+		prefab.GetComponent<PlayerController> ().playerType = 0; // a team place, as MainGame.UpdateCharID gives
+		PlayerController hero = Object.Instantiate (prefab, new Vector3 (-3, 2, 0), Quaternion.identity).GetComponent<PlayerController> ();
 		hero.transform.parent = GameObject.Find ("Characters_dummy").transform;
 		GameObject spark = Object.Instantiate (Prefabs.Sparks [job], enemies [0].transform.position, Quaternion.identity);
 		spark.transform.Find ("AttackRange").GetComponent<PlayerAtkExplosion> ().player = hero;

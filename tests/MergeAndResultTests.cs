@@ -36,12 +36,15 @@ public class MergeAndResultTests
 	public void TwoBaseHeroesOfOneLevelMergeIntoATeamHeroOfTheNextLevelForFiftyCoinsALevel (int holdFrames)
 	{
 		MainGame game = TwoHeroes (120);
+		foreach (string id in World.Setting.charID)
+			PlayerPrefs.SetInt ("char_" + id + "rank", int.Parse (id) + 1);
 		Drag (holdFrames, -2.2f, 2.4f, -3.4f, 2.4f);
 		Engine.Frame ();
 		Assert.Equal (1, Heroes);
 		PlayerController merged = Hero ("0");
 		Assert.Equal (2, merged.playerLevel);
 		Assert.InRange (merged.playerType, 0, 5);
+		Assert.Equal (int.Parse (World.Setting.charID [merged.playerType]) + 1, merged.charRank);
 		Assert.Equal (70, game.coin);
 		Assert.True (Host.Find ("slogs/1").activeSelf);
 		Assert.False (Host.Find ("slogs/0").activeSelf);
