@@ -18,17 +18,19 @@ public class PlayerMergeTarget : MonoBehaviour {
 		}
 		if (other.gameObject.tag == "Player") {
 			transform.parent.parent.GetComponent<PlayerController> ().mergeTarget = other.gameObject;
-		} else {
-			transform.parent.parent.GetComponent<PlayerController> ().mergeTarget = null;
-		}
-		if (other.gameObject.tag == "MoveHere") {
-			transform.parent.parent.GetComponent<PlayerController> ().moveTarget = other.transform.parent.gameObject;
-		}else {
 			transform.parent.parent.GetComponent<PlayerController> ().moveTarget = null;
+		}
+		if (other.gameObject.tag == "MoveHere" && transform.parent.parent.GetComponent<PlayerController> ().mergeTarget == null) {
+			transform.parent.parent.GetComponent<PlayerController> ().moveTarget = other.transform.parent.gameObject;
 		}
 	}
 
 	void OnTriggerExit2D(Collider2D other){
-		transform.parent.parent.GetComponent<PlayerController> ().mergeTarget = null;
+		if (other.gameObject == transform.parent.parent.GetComponent<PlayerController> ().mergeTarget) {
+			transform.parent.parent.GetComponent<PlayerController> ().mergeTarget = null;
+		}
+		if (other.gameObject.tag == "MoveHere" && other.transform.parent.gameObject == transform.parent.parent.GetComponent<PlayerController> ().moveTarget) {
+			transform.parent.parent.GetComponent<PlayerController> ().moveTarget = null;
+		}
 	}
 }

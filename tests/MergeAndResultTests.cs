@@ -107,6 +107,13 @@ public class MergeAndResultTests
 		Assert.Equal (new Vector3 (-2.2f, 1.4f, 0), Hero ("3").transform.position);
 		Assert.False (Host.Find ("slogs/3").activeSelf);
 		Assert.True (Host.Find ("slogs/1").activeSelf);
+
+		// Passing over the empty slot 1 and dropped beyond it, the hero goes back.
+		Engine.Run (0.6f);
+		Host.Drag (-2.2f, 1.4f, -2.2f, 3.7f);
+		Engine.Frame ();
+		Assert.Equal (new Vector3 (-2.2f, 1.4f, 0), Hero ("3").transform.position);
+		Assert.True (Host.Find ("slogs/1").activeSelf);
 	}
 
 	[Fact]
