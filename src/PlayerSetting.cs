@@ -62,8 +62,8 @@ public class PlayerSetting : MonoBehaviour {
 
 	void LoadData(){
 		coinNum = PlayerPrefs.GetInt("coins");
-		godHp = PlayerPrefs.GetInt("godHp");
-		playerLevel = PlayerPrefs.GetInt ("playerLevel");
+		godHp = PlayerPrefs.GetInt("godHp", godHp);
+		playerLevel = PlayerPrefs.GetInt ("playerLevel", 1);
 		playerCurExp = PlayerPrefs.GetInt ("playerCurExp");
 		playerMaxExp = (50 + (playerLevel - 1) * 30);
 		apCounter.currentPower = PlayerPrefs.GetInt ("playerAP");

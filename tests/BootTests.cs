@@ -65,6 +65,7 @@ public class BootTests
 		World.ToLevelSelect ();
 		Assert.Equal (new[] { "00", "04", "08", "12", "16", "20" }, World.Setting.charID);
 		Assert.Equal (1, World.Setting.playerSchedule);
+		Assert.Equal (50, PlayerPrefs.GetInt ("godHp"));
 		foreach (string id in new[] { "00", "04", "08", "12", "16", "20", "24", "28" })
 			Assert.Equal (1, PlayerPrefs.GetInt ("char_" + id + "isUnlock"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("char_01isUnlock"));

@@ -131,7 +131,7 @@ public class MergeAndResultTests
 	// Slays the stage's last enemy with the spawner stopped.
 	static MainGame Win (int schedule)
 	{
-		MainGame game = World.ToGameplay (2, 3, ("playerSchedule", schedule), ("godHp", 40), ("coins", 5));
+		MainGame game = World.ToGameplay (2, 3, ("playerSchedule", schedule), ("godHp", 40), ("coins", 5), ("playerCurExp", 30));
 		GameObject.FindGameObjectWithTag ("EnemySpawn").SetActive (false);
 		game.UpdateHp (-10);
 		game.gameTime = 125;
@@ -165,17 +165,17 @@ public class MergeAndResultTests
 		Assert.Equal ("x " + (70 + game.GetPlasticCoins), World.Text ("txt_coins"));
 		Engine.Run (1.5f);
 		Assert.Equal (75 + game.GetPlasticCoins, PlayerPrefs.GetInt ("coins"));
-		Assert.Equal (1, PlayerPrefs.GetInt ("playerLevel"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("playerLevel"));
 		Assert.Equal (20, PlayerPrefs.GetInt ("playerCurExp"));
-		Assert.Equal ("1", World.Text ("txt_top_level"));
-		Assert.Equal ("20/50", World.Text ("txt_top_exp"));
+		Assert.Equal ("2", World.Text ("txt_top_level"));
+		Assert.Equal ("20/80", World.Text ("txt_top_exp"));
 
 		World.Click ("btn_ok");
 		Engine.Run (1);
 		Assert.True (World.Loaded ("ui01_select_level"));
 		Assert.False (World.Loaded ("ui04_gameplay_02"));
 		Assert.Equal (4, World.Get<LevelState> ("chapter_2").curStage);
-		Assert.Equal ("20/50", World.Text ("txt_player_exp"));
+		Assert.Equal ("20/80", World.Text ("txt_player_exp"));
 	}
 
 	[Fact]
