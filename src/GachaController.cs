@@ -32,7 +32,7 @@ public class GachaController : MonoBehaviour
 
     public void BtnGachaOnPress()
     {
-        if (playerSetting.coinNum > price)
+        if (playerSetting.coinNum >= price)
         {
             Debug.Log("Gacha Start!");
             canvasGacha.SetActive(true);
