@@ -39,6 +39,7 @@ public class TextImporter : MonoBehaviour
         else
             textMesh.color = new Color(0.1f, 0.1f, 0.1f);
 
+        StopAllCoroutines(); //a line still being typed stops
         StartCoroutine(UpdateDialogues(dialogueID)); //update 下列對話
         textMesh.fontSize = fontSizes[dialogueID]; //改變字體大小
         if (charsTalk[dialogueID] != null)
