@@ -20,6 +20,7 @@ public class SpriteAnimator : MonoBehaviour {
 			} else if (isLoop == true) {
 				spriteID = 0;
 				GetComponent<SpriteRenderer> ().sprite = sprites [spriteID];
+				spriteID += 1;
 			}
 			counter = 0;
 		}
