@@ -59,7 +59,7 @@ public class EnemyController : MonoBehaviour
 
     public void Die()
     {
-        if (Random.Range(0, 100) <= maingame.plasticCoinDropRate)
+        if (Random.Range(0, 100) < maingame.plasticCoinDropRate)
         {
             Instantiate(maingame.VFXPlasticCoin, transform.position, transform.rotation);
             maingame.GetPlasticCoins++;
