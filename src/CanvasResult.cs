@@ -38,7 +38,7 @@ public class CanvasResult : MonoBehaviour {
 		txtTime = transform.Find("result_bg/txt_time").GetComponent<Text>();
 		txtHPRemain = transform.Find("result_bg/txt_hp_remain").GetComponent<Text>();
 		txtTime.text = Mathf.Floor(maingame.gameTime / 60).ToString("00") + "m" + Mathf.Floor(maingame.gameTime % 60).ToString("00") + "s";
-		txtHPRemain.text = ((float)(maingame.playerCurHp * 1.0) / maingame.playerMaxHP * 100).ToString("00.00") + "%";
+		txtHPRemain.text = ((float)maingame.playerCurHp / maingame.playerMaxHP * 100).ToString("00.00") + "%";
 		resultCoins = maingame.GetPlasticCoins + maingame.rewardCoins;
 		txtExp.text = "x " + maingame.levelExp;
 		txtCoins.text = "x " + resultCoins;

@@ -49,9 +49,9 @@ public class CharacterSelectController : MonoBehaviour {
 			int n = playerSetting.charLevel [int.Parse( dummyBtnUpgrade.name) ];
 			int price;
 			if (dummyBtnUpgrade.name == "0") {
-				price = 50 + (int)(n * 10 ); 
+				price = 50 + n * 10; 
 			} else {
-				price = 250 + (int)(n * 10 ); 
+				price = 250 + n * 10; 
 			}
 			dummyBtnUpgrade.transform.Find ("txt_price").GetComponent<Text> ().text = price.ToString ();
 			if (n * 5 < 999) {
@@ -195,7 +195,7 @@ public class CharacterSelectController : MonoBehaviour {
 
 		int n = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().miniButtonNum; 
 		string charSlogID = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().bttn [n].name; 
-		playerSetting.UpdateChar (btnSelectedID, charSlogID.ToString());
+		playerSetting.UpdateChar (btnSelectedID, charSlogID);
 		Debug.Log (btnSelectedID + ", " + charSlogID);
 
 		UpdateCharacter ();
@@ -230,9 +230,9 @@ public class CharacterSelectController : MonoBehaviour {
 
 		int price;
 		if (btnUpgrage.name == "0") {
-			price = 50 + (int)(charLevel * 10 ); 
+			price = 50 + charLevel * 10; 
 		} else {
-			price = 250 + (int)(charLevel * 10 ); 
+			price = 250 + charLevel * 10; 
 		}
 
 		if(playerSetting.coinNum >= price ){
@@ -243,9 +243,9 @@ public class CharacterSelectController : MonoBehaviour {
 			playerSetting.charLevel [ int.Parse( btnUpgrage.name) ] ++;
 			charLevel = playerSetting.charLevel [int.Parse( btnUpgrage.name) ];
 			if (btnUpgrage.name == "0") {
-				price = 50 + (int)(charLevel * 10 ); 
+				price = 50 + charLevel * 10; 
 			} else {
-				price = 250 + (int)(charLevel * 10 ); 
+				price = 250 + charLevel * 10; 
 			}
 			btnUpgrage.transform.Find ("txt_price").GetComponent<Text> ().text = price.ToString ();
 			if (charLevel * 5 < 999) {

@@ -32,7 +32,7 @@ public class PlayerAtkExplosion : MonoBehaviour {
     { 
         if (other.tag == "Enemy" && curAtkCount < maxAtkCount)
         {
-            GameObject damageHP = Instantiate(player.VFXHP, other.transform.position, other.transform.rotation) as GameObject;
+            GameObject damageHP = Instantiate(player.VFXHP, other.transform.position, other.transform.rotation);
             damageHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = player.playerAtk.ToString();
             damageHP.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = player.playerAtk.ToString();
             damageHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().color = player.playerColor;

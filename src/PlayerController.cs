@@ -73,7 +73,7 @@ public class PlayerController : MonoBehaviour {
                 }
 
 
-                GameObject newChar = Instantiate(target, mergeTarget.transform.position, mergeTarget.transform.rotation) as GameObject;
+                GameObject newChar = Instantiate(target, mergeTarget.transform.position, mergeTarget.transform.rotation);
                 newChar.GetComponent<PlayerController>().playerID = mergeTarget.transform.parent.gameObject.GetComponent<PlayerController>().playerID;
                 newChar.GetComponent<PlayerController>().playerLevel = playerLevel + 1;
                 newChar.name = mergeTarget.transform.parent.gameObject.GetComponent<PlayerController>().playerID.ToString();
@@ -104,7 +104,7 @@ public class PlayerController : MonoBehaviour {
                 {
                     target = maingame.charLV2[playerType];
                 }
-                GameObject newChar = Instantiate(target, moveTarget.transform.position, moveTarget.transform.rotation) as GameObject;
+                GameObject newChar = Instantiate(target, moveTarget.transform.position, moveTarget.transform.rotation);
                 newChar.GetComponent<PlayerController>().playerID = int.Parse(moveTarget.name);
 
                 newChar.GetComponent<PlayerController>().playerLevel = playerLevel;
@@ -189,13 +189,13 @@ public class PlayerController : MonoBehaviour {
             GetComponent<Animator>().Play("char00_atk");
             CreateBullet();
             
-            GameObject damageHP = Instantiate(VFXHP, target.transform.position, target.transform.rotation) as GameObject;
+            GameObject damageHP = Instantiate(VFXHP, target.transform.position, target.transform.rotation);
             damageHP.transform.parent = GameObject.Find("VFX_dummy").transform;
             damageHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().color = playerColor;
             damageHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = playerAtk.ToString();
             damageHP.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = playerAtk.ToString();
 
-            GameObject atkSpark = Instantiate(VFXAtkSpark, target.transform.position, target.transform.rotation) as GameObject;
+            GameObject atkSpark = Instantiate(VFXAtkSpark, target.transform.position, target.transform.rotation);
             atkSpark.transform.Find("AttackRange").GetComponent<PlayerAtkExplosion>().player = this;
             atkSpark.transform.parent = GameObject.Find("VFX_dummy").transform;
             int critTemp = Random.Range(0, 100);
@@ -221,7 +221,7 @@ public class PlayerController : MonoBehaviour {
     {
         if (bullet != null)
         {
-            GameObject bul = Instantiate(bullet, transform.position, transform.rotation) as GameObject;
+            GameObject bul = Instantiate(bullet, transform.position, transform.rotation);
             bul.GetComponent<BulletController>().target = target;
             bul.transform.parent = GameObject.Find("VFX_dummy").transform;
         }

@@ -18,7 +18,7 @@ public class PlayerSlogBuy : MonoBehaviour {
 		if (!maingame.isPause) {
 			if (maingame.coin >= 25) {
 				GameObject players;
-				players = (GameObject)Instantiate (player, transform.position, transform.rotation);
+				players = Instantiate (player, transform.position, transform.rotation);
 				players.GetComponent<PlayerController> ().playerID = int.Parse (name);
 				players.name = name;
 				players.transform.parent = GameObject.Find ("Characters_dummy").transform;

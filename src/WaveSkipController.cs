@@ -18,7 +18,7 @@ public class WaveSkipController : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0) && !maingame.isPause)
         {
-            Vector2 clickPoint = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 clickPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             if (GetComponent<Collider2D>().OverlapPoint(clickPoint))
                 EndlessWaveSkip();
         }
