@@ -54,8 +54,7 @@ public class GodSkillController : MonoBehaviour {
     public void BtnSkill1OnPress()
     {
         MainGame ctrl = GetComponent<MainGame>();
-        float val = ctrl.playerMaxHP * 0.2f;
-        ctrl.UpdateHp((int)val);
+        ctrl.UpdateHp((int)(ctrl.playerMaxHP * 0.2f));
         Instantiate(VFXSkill1, transform.position, transform.rotation);
         BtnSkill1.interactable = false;
         isSkill1Enabled = false;

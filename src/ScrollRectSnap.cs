@@ -25,8 +25,7 @@ public class ScrollRectSnap : MonoBehaviour {
 	void Start () {
 		GameObject.Find ("CanvasPlayerSetting").GetComponent<Animator> ().Play ("canvasPlayerSetting_mode2_idle");
 		charSelect = GameObject.Find ("CanvasCharacter_select").GetComponent<CharacterSelectController>();
-		int bttnLength = bttn.Length;
-		distance = new float[bttnLength];
+		distance = new float[bttn.Length];
 	
 		btnDistance = (int) Mathf.Abs(bttn [0].GetComponent<RectTransform> ().anchoredPosition3D.x - bttn [1].GetComponent<RectTransform> ().anchoredPosition3D.x);
 	}

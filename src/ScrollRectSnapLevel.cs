@@ -28,8 +28,7 @@ public class ScrollRectSnapLevel : MonoBehaviour {
 		} else {
 			miniButtonNum = playerSetting.playerSchedule / 5 + 1;
 		}
-		int bttnLength = bttn.Length;
-		distance = new float[bttnLength];
+		distance = new float[bttn.Length];
 
 		btnDistance = (int) Mathf.Abs(bttn [0].GetComponent<RectTransform> ().anchoredPosition3D.x - bttn [1].GetComponent<RectTransform> ().anchoredPosition3D.x);
 	}
