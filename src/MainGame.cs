@@ -331,7 +331,7 @@ public class MainGame : MonoBehaviour {
     void CreateEnemySpawner()
     {
         levelID = GameObject.Find("CanvasPlayerSetting").GetComponent<SceneController>().curStage;
-        GameObject enemy = Instantiate(spawners[levelID-1], new Vector3(7f, -0.55f, -.5f), transform.rotation);
-        enemy.transform.parent = GameObject.Find("Enemys_dummy").transform;
+        GameObject spawner = Instantiate(spawners[levelID-1], new Vector3(7f, -0.55f, -.5f), transform.rotation);
+        spawner.transform.parent = GameObject.Find("Enemys_dummy").transform;
     }
 }

@@ -57,10 +57,10 @@ public class PlayerController : MonoBehaviour {
         {
             if (transform.Find("char00").GetComponent<PlayerDrag>().isDrag && mergeTarget != null && isSuccessMerge)
             {
-                GameObject target;
+                GameObject charPrefab;
                 if (playerType == mergeTarget.transform.parent.GetComponent<PlayerController>().playerType && playerType != 99)
                 {
-                    target = maingame.charLV2[playerType];
+                    charPrefab = maingame.charLV2[playerType];
                 }
                 else
                 {
@@ -69,11 +69,11 @@ public class PlayerController : MonoBehaviour {
                     charTypeTemp.Remove(mergeTarget.transform.parent.GetComponent<PlayerController>().playerType);
 
                     int targetInt = charTypeTemp[Random.Range(0, charTypeTemp.Count)];
-                    target = maingame.charLV2[targetInt];
+                    charPrefab = maingame.charLV2[targetInt];
                 }
 
 
-                GameObject newChar = Instantiate(target, mergeTarget.transform.position, mergeTarget.transform.rotation);
+                GameObject newChar = Instantiate(charPrefab, mergeTarget.transform.position, mergeTarget.transform.rotation);
                 newChar.GetComponent<PlayerController>().playerID = mergeTarget.transform.parent.gameObject.GetComponent<PlayerController>().playerID;
                 newChar.GetComponent<PlayerController>().playerLevel = playerLevel + 1;
                 newChar.name = mergeTarget.transform.parent.gameObject.GetComponent<PlayerController>().playerID.ToString();
@@ -95,16 +95,16 @@ public class PlayerController : MonoBehaviour {
             if (moveTarget != null)
             {
                 Debug.Log("move target!");
-                GameObject target;
+                GameObject charPrefab;
                 if (playerType == 99)
                 {
-                    target = maingame.player;
+                    charPrefab = maingame.player;
                 }
                 else
                 {
-                    target = maingame.charLV2[playerType];
+                    charPrefab = maingame.charLV2[playerType];
                 }
-                GameObject newChar = Instantiate(target, moveTarget.transform.position, moveTarget.transform.rotation);
+                GameObject newChar = Instantiate(charPrefab, moveTarget.transform.position, moveTarget.transform.rotation);
                 newChar.GetComponent<PlayerController>().playerID = int.Parse(moveTarget.name);
 
                 newChar.GetComponent<PlayerController>().playerLevel = playerLevel;

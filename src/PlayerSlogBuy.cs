@@ -17,11 +17,11 @@ public class PlayerSlogBuy : MonoBehaviour {
 		MainGame maingame = GameObject.Find ("MainGame").GetComponent<MainGame>();
 		if (!maingame.isPause) {
 			if (maingame.coin >= 25) {
-				GameObject players;
-				players = Instantiate (player, transform.position, transform.rotation);
-				players.GetComponent<PlayerController> ().playerID = int.Parse (name);
-				players.name = name;
-				players.transform.parent = GameObject.Find ("Characters_dummy").transform;
+				GameObject newChar;
+				newChar = Instantiate (player, transform.position, transform.rotation);
+				newChar.GetComponent<PlayerController> ().playerID = int.Parse (name);
+				newChar.name = name;
+				newChar.transform.parent = GameObject.Find ("Characters_dummy").transform;
 				gameObject.SetActive (false);
 				GameObject.Find ("MainGame").GetComponent<MainGame> ().UpdateCoin (-25);
 				Instantiate (VFXCreate, transform.position + new Vector3(0,0,-1), transform.rotation);

@@ -66,7 +66,7 @@ public class ScrollRectSnapLevel : MonoBehaviour {
 		CheckLevel ();
 	}
 
-	void LerpToBttn(int charID, int position){
+	void LerpToBttn(int chapterID, int position){
 		float newX = Mathf.Lerp (panel.anchoredPosition.x, position, Time.deltaTime * 10f);
 		Vector2 newPosition = new Vector2 (newX, panel.anchoredPosition.y);
 		panel.anchoredPosition = newPosition;
@@ -165,9 +165,9 @@ public class ScrollRectSnapLevel : MonoBehaviour {
 		}
 	}
 
-	public void BtnArrowOnPress(int tempNum){
+	public void BtnArrowOnPress(int step){
 		isSelectChapter = true;
-		miniButtonNum += tempNum;
+		miniButtonNum += step;
 	}
 
 	public void PlaySound(AudioClip SFX){
