@@ -46,16 +46,16 @@ public class CharacterSelectController : MonoBehaviour {
 
 		// Update all upgrades
 		foreach (Transform dummyBtnUpgrade in dummyBtnUpgrades.transform) {
-			int n = playerSetting.charLevel [int.Parse( dummyBtnUpgrade.name) ];
+			int charLevel = playerSetting.charLevel [int.Parse( dummyBtnUpgrade.name) ];
 			int price;
 			if (dummyBtnUpgrade.name == "0") {
-				price = 50 + n * 10; 
+				price = 50 + charLevel * 10; 
 			} else {
-				price = 250 + n * 10; 
+				price = 250 + charLevel * 10; 
 			}
 			dummyBtnUpgrade.transform.Find ("txt_price").GetComponent<Text> ().text = price.ToString ();
-			if (n * 5 < 999) {
-				dummyBtnUpgrade.transform.Find ("txt_add").GetComponent<Text> ().text = "+" + n * 5 + "%";
+			if (charLevel * 5 < 999) {
+				dummyBtnUpgrade.transform.Find ("txt_add").GetComponent<Text> ().text = "+" + charLevel * 5 + "%";
 			} else {
 				dummyBtnUpgrade.transform.Find ("txt_add").GetComponent<Text> ().text = "+999%";
 				dummyBtnUpgrade.GetComponent<Button> ().interactable = false;
@@ -182,8 +182,8 @@ public class CharacterSelectController : MonoBehaviour {
 
 	public void CheckEquipEnabled(){
 
-		int n = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().miniButtonNum;
-		if (GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().bttn[n].GetComponent<CharInfo>().isUsed || GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().bttn[n].GetComponent<CharInfo>().isLock ) {
+		int miniButtonNum = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().miniButtonNum;
+		if (GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().bttn[miniButtonNum].GetComponent<CharInfo>().isUsed || GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().bttn[miniButtonNum].GetComponent<CharInfo>().isLock ) {
 			transform.Find ("bg_all/btn_equip").GetComponent<Button> ().interactable = false;
 		} else {
 			transform.Find ("bg_all/btn_equip").GetComponent<Button> ().interactable = true;
@@ -193,8 +193,8 @@ public class CharacterSelectController : MonoBehaviour {
 
 	public void BtnCharEquip(){
 
-		int n = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().miniButtonNum; 
-		string charSlogID = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().bttn [n].name; 
+		int miniButtonNum = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().miniButtonNum; 
+		string charSlogID = GameObject.Find ("MainGame").GetComponent<ScrollRectSnap> ().bttn [miniButtonNum].name; 
 		playerSetting.UpdateChar (btnSelectedID, charSlogID);
 		Debug.Log (btnSelectedID + ", " + charSlogID);
 
@@ -278,8 +278,8 @@ public class CharacterSelectController : MonoBehaviour {
 	IEnumerator CreateCoinCounter(Vector3 targetPos){
 		yield return new WaitForSeconds (0);
 		for( int i=0 ; i<6 ; i ++){
-			GameObject coinsCone  = Instantiate(coin, GameObject.Find("coin_start_pos").transform.position, transform.rotation);
-			coinsCone.GetComponent<CoinAutoMove> ().targetPos = targetPos;
+			GameObject coinsClone  = Instantiate(coin, GameObject.Find("coin_start_pos").transform.position, transform.rotation);
+			coinsClone.GetComponent<CoinAutoMove> ().targetPos = targetPos;
 			yield return new WaitForSeconds (0.1f);
 
 		}

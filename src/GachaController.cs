@@ -56,25 +56,25 @@ public class GachaController : MonoBehaviour
 
     void GachaChatacter()
     {
-        int num = Random.Range(1, charList.Length); 
-        Debug.Log("random ID = " + num);
-        charIcon.sprite = charList[num].transform.Find("char00").GetComponent<SpriteRenderer>().sprite;
+        int charID = Random.Range(1, charList.Length); 
+        Debug.Log("random ID = " + charID);
+        charIcon.sprite = charList[charID].transform.Find("char00").GetComponent<SpriteRenderer>().sprite;
 
         //update playerpref
-        int charRank = PlayerPrefs.GetInt("char_" + num.ToString("00") + "rank");
-        txtcharName.text = charList[num].GetComponent<PlayerController>().charName + "(等級 " + (charRank + 1) + ")";
-        int charIsUnlock = PlayerPrefs.GetInt("char_" + num.ToString("00") + "isUnlock");
+        int charRank = PlayerPrefs.GetInt("char_" + charID.ToString("00") + "rank");
+        txtcharName.text = charList[charID].GetComponent<PlayerController>().charName + "(等級 " + (charRank + 1) + ")";
+        int charIsUnlock = PlayerPrefs.GetInt("char_" + charID.ToString("00") + "isUnlock");
         if (charIsUnlock == 0) //unlockchar
         {
-            PlayerPrefs.SetInt("char_" + num.ToString("00") + "isUnlock", 1);
+            PlayerPrefs.SetInt("char_" + charID.ToString("00") + "isUnlock", 1);
             canvasGacha.GetComponent<Animator>().SetBool("isLevelUp", false);
         }
         else
         {
-            PlayerPrefs.SetInt("char_" + num.ToString("00") + "rank", charRank + 1);
+            PlayerPrefs.SetInt("char_" + charID.ToString("00") + "rank", charRank + 1);
             canvasGacha.GetComponent<Animator>().SetBool("isLevelUp", true);
             //update status
-            StartCoroutine(UpdateCharacterInfo(num));
+            StartCoroutine(UpdateCharacterInfo(charID));
         }
     }
 

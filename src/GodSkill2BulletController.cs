@@ -24,11 +24,11 @@ public class GodSkill2BulletController : MonoBehaviour
     {
         if (other.tag == "Enemy")
         {
-            GameObject dectHP = Instantiate(VFXHP, other.transform.position, other.transform.rotation);
-            dectHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = damage.ToString();
-            dectHP.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = damage.ToString();
-            dectHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().color = damageColor;
-            dectHP.transform.parent = GameObject.Find("VFX_dummy").transform;
+            GameObject damageHP = Instantiate(VFXHP, other.transform.position, other.transform.rotation);
+            damageHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = damage.ToString();
+            damageHP.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = damage.ToString();
+            damageHP.transform.Find("hp/txt_hp").GetComponent<TextMesh>().color = damageColor;
+            damageHP.transform.parent = GameObject.Find("VFX_dummy").transform;
             other.GetComponent<EnemyHpBarHide>().ShowHpBar();
             other.GetComponent<EnemyController>().curHp -= damage;
             other.GetComponent<EnemyController>().UpdateHp();

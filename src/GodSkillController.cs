@@ -53,8 +53,8 @@ public class GodSkillController : MonoBehaviour {
 
     public void BtnSkill1OnPress()
     {
-        MainGame ctrl = GetComponent<MainGame>();
-        ctrl.UpdateHp((int)(ctrl.playerMaxHP * 0.2f));
+        MainGame maingame = GetComponent<MainGame>();
+        maingame.UpdateHp((int)(maingame.playerMaxHP * 0.2f));
         Instantiate(VFXSkill1, transform.position, transform.rotation);
         BtnSkill1.interactable = false;
         isSkill1Enabled = false;
